@@ -1,0 +1,33 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class PerfilTests
+{
+    [Fact]
+    public void PerfilNovoSalvaCarregaEApaga()
+    {
+        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+        var jogador = new GameObject("Jogador").AddComponent<Jogador>();
+
+        jogador.CarregarJogador();
+        Assert.Equal((0, 1, 1f), (jogador.fase, jogador.somLigado, jogador.dificuldade));
+        Assert.Equal(new int[7], jogador.joiasColetadas);
+
+        jogador.fase = 4;
+        jogador.frogoCor = 2;
+        jogador.dificuldade = 0.7f;
+        jogador.joiasColetadas = new[] { 3, 2, 1, 0, 0, 0, 0 };
+        jogador.SalvarJogador();
+        var outro = new GameObject("Outro").AddComponent<Jogador>();
+        outro.CarregarJogador();
+        Assert.Equal((4, 2, 0.7f), (outro.fase, outro.frogoCor, outro.dificuldade));
+        Assert.Equal(new[] { 3, 2, 1, 0, 0, 0, 0 }, outro.GetJoiasColetadas());
+
+        outro.ApagarJogador();
+        outro.CarregarJogador();
+        Assert.Equal((0, 0, 1f), (outro.fase, outro.frogoCor, outro.dificuldade));
+    }
+}
