@@ -50,6 +50,7 @@ public class Dificuldade : MonoBehaviour {
         camera = GameObject.Find ("Main Camera").GetComponent<Camera> ();
         jogador = GameObject.Find("Jogador").GetComponent<Jogador>();
 		jogador.CarregarJogador();
+		SetSomLigado(jogador.somLigado == 1);
 		Debug.Log("Dificuldade.jogador.dificuldade: " + jogador.dificuldade);
         Debug.Log("Dificuldade.jogador.somLigado: " + jogador.somLigado);
 		

@@ -16,7 +16,6 @@ namespace UnityEngine
         public Quaternion rotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Vector3 localPosition { get => position; set => position = value; }
         public Quaternion localRotation { get => rotation; set => rotation = value; }
         public Vector3 forward => rotation * Vector3.forward;
         public int childCount => children.Count;
@@ -29,6 +28,7 @@ namespace UnityEngine
             parent?.children.Remove(this);
             parent = novo;
             novo?.children.Add(this);
+            if (novo is not null && novo.gameObject.isPrefab) Engine.MarkPrefab(gameObject);
         }
     }
 

@@ -75,7 +75,7 @@ namespace UnityEngine
         {
             c.go = this;
             components.Add(c);
-            if (c is Behaviour b) Engine.behaviours.Add(b);
+            if (c is Behaviour b && !isPrefab) Engine.behaviours.Add(b);
         }
 
         public T AddComponent<T>() where T : Component, new()
@@ -318,7 +318,7 @@ namespace UnityEngine
             if (obj is GameObject g)
             {
                 foreach (var c in g.components) Forget(c);
-                foreach (Transform filho in g.transform.children) DestroyNow(filho.gameObject);
+                foreach (Transform filho in g.transform.children.ToList()) DestroyNow(filho.gameObject);
                 g.transform.parent?.children.Remove(g.transform);
                 objects.Remove(g);
             }

@@ -1,15 +1,11 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class PerfilTests
+public class PerfilTests : Cena
 {
     [Fact]
     public void PerfilNovoSalvaCarregaEApaga()
     {
-        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         var jogador = new GameObject("Jogador").AddComponent<Jogador>();
 
         jogador.CarregarJogador();
@@ -21,8 +17,7 @@ public class PerfilTests
         jogador.dificuldade = 0.7f;
         jogador.joiasColetadas = new[] { 3, 2, 1, 0, 0, 0, 0 };
         jogador.SalvarJogador();
-        var outro = new GameObject("Outro").AddComponent<Jogador>();
-        outro.CarregarJogador();
+        var outro = Perfil();
         Assert.Equal((4, 2, 0.7f), (outro.fase, outro.frogoCor, outro.dificuldade));
         Assert.Equal(new[] { 3, 2, 1, 0, 0, 0, 0 }, outro.GetJoiasColetadas());
 
