@@ -186,9 +186,9 @@ public class Fase6 : MonoBehaviour
             grid_lt[i].transform.localRotation = lt_rotacao;
         }
 
-        grid_lt_falsa[0] = Instantiate(LT, new Vector3(0, 0, -metade * 2), Quaternion.identity);
-        grid_lt_falsa[1] = Instantiate(LT, new Vector3(0, 0, 0), Quaternion.identity);
-        grid_lt_falsa[2] = Instantiate(LT, new Vector3(0, 0, +metade * 2), Quaternion.identity);
+        grid_lt_falsa[0] = Instantiate(LTFalsa, new Vector3(0, 0, -metade * 2), Quaternion.identity);
+        grid_lt_falsa[1] = Instantiate(LTFalsa, new Vector3(0, 0, 0), Quaternion.identity);
+        grid_lt_falsa[2] = Instantiate(LTFalsa, new Vector3(0, 0, +metade * 2), Quaternion.identity);
 
         for (int i = 0; i < grid_lt_falsa.Length; i++)
         {

@@ -224,10 +224,10 @@ public class Fase7 : MonoBehaviour
         }
 
         /// grid_lt_falsa
-        grid_lt_falsa[0] = Instantiate(LT, new Vector3(0, 0, -(distancia * 3)), Quaternion.identity);
-        grid_lt_falsa[1] = Instantiate(LT, new Vector3(0, 0, -distancia), Quaternion.identity);
-        grid_lt_falsa[2] = Instantiate(LT, new Vector3(0, 0, distancia), Quaternion.identity);
-        grid_lt_falsa[3] = Instantiate(LT, new Vector3(0, 0, distancia * 3), Quaternion.identity);
+        grid_lt_falsa[0] = Instantiate(LTFalsa, new Vector3(0, 0, -(distancia * 3)), Quaternion.identity);
+        grid_lt_falsa[1] = Instantiate(LTFalsa, new Vector3(0, 0, -distancia), Quaternion.identity);
+        grid_lt_falsa[2] = Instantiate(LTFalsa, new Vector3(0, 0, distancia), Quaternion.identity);
+        grid_lt_falsa[3] = Instantiate(LTFalsa, new Vector3(0, 0, distancia * 3), Quaternion.identity);
 
         for (int i = 0; i < grid_lt_falsa.Length; i++)
         {
