@@ -795,6 +795,8 @@ public class Gerenciador : MonoBehaviour {
     }
 
     IEnumerator CarregarNovaFase() {
+        // Time.timeScale is global: the next scene must not start paused.
+        SetPause(false);
         string nomeCena = faseAtual == 7 ? "Creditos" : "Fase " + (faseAtual + 1);
         // Phase 0 (help) goes to the new-game scene instead of a numbered phase.
         nomeCena = faseAtual > 0 ? nomeCena : "Novo jogo";

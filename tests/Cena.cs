@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -47,5 +48,53 @@ public abstract class Cena
     protected static void Salvar(int fase, int politicaAceita = 1, int[] joias = null, float dificuldade = 1f, int cor = 0)
     {
         new Jogador(cor, fase, joias ?? new int[7], politicaAceita, 1, dificuldade).SalvarJogador();
+    }
+}
+
+/// <summary>Play helpers: the fly, the grid cells under it, and clicks with the pointer in a camera.</summary>
+public abstract class Partida : Cena
+{
+    protected const float SUPERIOR = 100, FRONTAL = 1500;
+
+    protected static Gerenciador Gerenciador => Achar("Jogador").GetComponent<Gerenciador>();
+
+    protected static List<GameObject> Todos(string nome) => Engine.ActiveObjects.Where(o => o.name == nome).ToList();
+
+    protected static GameObject Mosca() => Achar("Mosca(Clone)") ?? Achar("Mosca Dourada(Clone)") ?? Achar("Peixe(Clone)");
+
+    static bool Perto(float a, float b) => System.Math.Abs(a - b) < 1e-4f;
+
+    protected static GameObject Celula(string nome, Vector3 p, bool vertical) => Todos(nome).FirstOrDefault(c => vertical
+        ? Perto(c.transform.position.y, p.y)
+        : Perto(c.transform.position.x, p.x) && Perto(c.transform.position.z, p.z));
+
+    protected static void ClicarCom(float x, GameObject alvo)
+    {
+        Input.mousePosition = new Vector3(x, 100, 0);
+        Engine.Click(alvo);
+    }
+
+    protected static int Tocou(int som) => Achar("Audios").GetComponents<AudioSource>()[som].playCount;
+
+    protected static string Contador(int i) => Achar("Contador" + i).GetComponent<UnityEngine.UI.Text>().text;
+
+    /// <summary>Runs frames until the fly is in place (or the time given runs out).</summary>
+    protected static GameObject MoscaPosicionada(float limite = 10f)
+    {
+        for (float t = 0; t < limite && !(Gerenciador?.IsMoscaPosicionada() ?? true); t += QUADRO) Engine.Frame(QUADRO);
+        return Mosca();
+    }
+
+    /// <summary>Clicks the cell under the fly (PH, or LT where x is 0), then the one at its height
+    /// (PV, or LT Falsa where y is 0), then runs two frames.</summary>
+    protected static void Capturar()
+    {
+        var mosca = MoscaPosicionada();
+        if (mosca == null) return;
+        var p = mosca.transform.position;
+        ClicarCom(SUPERIOR, Celula("PH(Clone)", p, false) ?? Celula("LT(Clone)", p, false));
+        ClicarCom(FRONTAL, Celula("PV(Clone)", p, true) ?? Celula("LTFalsa(Clone)", p, true));
+        Engine.Frame(QUADRO);
+        Engine.Frame(QUADRO);
     }
 }
