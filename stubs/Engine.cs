@@ -213,7 +213,7 @@ namespace UnityEngine
                 Debug.LogError("Cena não registrada: " + name);
                 return new AsyncOperation();
             }
-            pendingScene = name;
+            pendingScene = scenes.Keys.First(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
             return pendingOperation = new AsyncOperation();
         }
 

@@ -97,4 +97,27 @@ public abstract class Partida : Cena
         Engine.Frame(QUADRO);
         Engine.Frame(QUADRO);
     }
+
+    /// <summary>Runs frames until the named object is active (or the time given runs out).</summary>
+    protected static GameObject Aguardar(string nome, float limite = 15f)
+    {
+        for (float t = 0; t < limite && Achar(nome) == null; t += QUADRO) Engine.Frame(QUADRO);
+        return Achar(nome);
+    }
+
+    /// <summary>Walks the tutorial screens in order: "F" clicks the close button, "PH3" or "PV3"
+    /// clicks that cell with the pointer in its camera. Each screen must show with play paused.</summary>
+    protected static void Percorrer(params string[] passos)
+    {
+        for (int k = 1; k <= passos.Length; k++)
+        {
+            Assert.NotNull(Aguardar("Tutorial" + k));
+            Assert.Equal(0f, Time.timeScale);
+            string passo = passos[k - 1];
+            if (passo == "F") Clicar("Btn Fechar");
+            else ClicarCom(passo.StartsWith("PH") ? SUPERIOR : FRONTAL, Todos(passo.Substring(0, 2) + "(Clone)")[int.Parse(passo.Substring(2))]);
+            Engine.Frame(QUADRO);
+            Assert.Null(Achar("Tutorial" + k));
+        }
+    }
 }
