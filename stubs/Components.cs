@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public Quaternion localRotation { get => rotation; set => rotation = value; }
         public Vector3 forward => rotation * Vector3.forward;
-        public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
         public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);

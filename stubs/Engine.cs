@@ -52,14 +52,12 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; private set; }
 
-        public GameObject(string name) : this(name, true) { }
-
-        internal GameObject(string name, bool registrar)
+        public GameObject(string name)
         {
             this.name = name;
             transform = new Transform();
             Attach(transform);
-            if (registrar) Engine.objects.Add(this);
+            Engine.objects.Add(this);
         }
 
         public GameObject gameObject => this;
@@ -106,7 +104,6 @@ namespace UnityEngine
 
         public GameObject gameObject => go;
         public Transform transform => go.transform;
-        public string tag { get => go.tag; set => go.tag = value; }
         public override string name { get => go.name; set => go.name = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
@@ -159,7 +156,7 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.WriteLine("Erro: " + message);
+        public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
     public static class Application
@@ -210,7 +207,7 @@ namespace UnityEngine
         {
             if (!scenes.ContainsKey(name))
             {
-                Debug.LogError("Cena não registrada: " + name);
+                Debug.LogError("Scene not registered: " + name);
                 return new AsyncOperation();
             }
             pendingScene = scenes.Keys.First(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
@@ -364,7 +361,7 @@ namespace UnityEngine
 
         internal static GameObject Clone(GameObject origem, Dictionary<Object, Object> mapa)
         {
-            var copia = new GameObject(origem.name, true) { tag = origem.tag, layer = origem.layer, activeSelf = origem.activeSelf };
+            var copia = new GameObject(origem.name) { tag = origem.tag, layer = origem.layer, activeSelf = origem.activeSelf };
             mapa[origem] = copia;
             foreach (var c in origem.components)
             {
