@@ -66,11 +66,10 @@ public class JogoTests : Partida
         Salvar(fase: 2);
         Carregar("Fase 2");
         Esperar(2.2f);
-        var p = Mosca().transform.position;
         ClicarCom(SUPERIOR, Todos("PH(Clone)")[0]);
         Assert.False(Gerenciador.IsProjecaoHorizontalClicada());
 
-        p = MoscaPosicionada().transform.position;
+        var p = MoscaPosicionada().transform.position;
         ClicarCom(FRONTAL, Celula("PV(Clone)", p, true));
         ClicarCom(FRONTAL, Celula("PH(Clone)", p, false));
         Assert.False(Gerenciador.IsProjecaoHorizontalClicada());
