@@ -332,9 +332,15 @@ namespace UnityEngine
             if (c is Behaviour b) behaviours.Remove(b);
         }
 
-        static MethodInfo Method(Type tipo, string nome, int argumentos) =>
-            tipo.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(m => m.Name == nome && m.GetParameters().Length == argumentos);
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
+        static MethodInfo Method(Type tipo, string nome, int argumentos)
+        {
+            if (!methods.TryGetValue((tipo, nome, argumentos), out var metodo))
+                methods[(tipo, nome, argumentos)] = metodo = tipo.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(m => m.Name == nome && m.GetParameters().Length == argumentos);
+            return metodo;
+        }
 
         static void Call(Component c, string nome) => Method(c.GetType(), nome, 0)?.Invoke(c, null);
 
