@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Formats.Nrbf;
 using System.Runtime.Serialization.Formatters.Binary;
 
 public static class Sistema
@@ -23,10 +24,14 @@ public static class Sistema
         string path = Application.persistentDataPath + fileName;
         if (File.Exists(path))
         {
-            BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
-            DadosJogo dados = formatter.Deserialize(stream) as DadosJogo;
+            // Le o arquivo salvo sem criar objetos: so os campos de DadosJogo
+            ClassRecord registro = NrbfDecoder.DecodeClassRecord(stream);
+            DadosJogo dados = registro.TypeNameMatches(typeof(DadosJogo)) ? new DadosJogo(new Jogador(
+                registro.GetInt32("frogoCor"), registro.GetInt32("fase"),
+                (registro.GetArrayRecord("joiasColetadas") as SZArrayRecord<int>)?.GetArray(),
+                registro.GetInt32("politicaAceita"), registro.GetInt32("somLigado"), registro.GetSingle("dificuldade"))) : null;
             stream.Close();
 
             return dados;

@@ -1,3 +1,6 @@
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
@@ -24,5 +27,20 @@ public class PerfilTests : Cena
         outro.ApagarJogador();
         outro.CarregarJogador();
         Assert.Equal((0, 0, 1f), (outro.fase, outro.frogoCor, outro.dificuldade));
+
+        // Um arquivo salvo com outro tipo nao cria objeto algum ao carregar.
+        using (var arquivo = File.Create(Application.persistentDataPath + Sistema.fileName))
+            new BinaryFormatter().Serialize(arquivo, new OutroSalvo());
+        Assert.Null(Sistema.CarregarDados());
+        Assert.False(OutroSalvo.criado);
+    }
+
+    [System.Serializable]
+    public class OutroSalvo
+    {
+        public static bool criado;
+
+        [OnDeserialized]
+        private void Criado(StreamingContext contexto) => criado = true;
     }
 }
