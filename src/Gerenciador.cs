@@ -95,14 +95,14 @@ public class Gerenciador : MonoBehaviour {
         if (!faseIniciada && estado == AGUARDANDO) {
             IniciarFase();
         }
-        // Checked every frame, even while paused; the tocouPassouDeFase flag keeps the save and
-        // sounds from repeating, but the scene-load coroutine is started on every call.
+        // Checked every frame, even while paused; the tocouPassouDeFase flag keeps the save,
+        // sounds and scene load from repeating.
         if (joiasCapturadas >= joiasParaPassarDeFase) {
             PassouDeFase();
         }
         if (!jogoPausado && faseIniciada) {
-            // GameOver starts a reload coroutine on every frame the time stays up; tocouGameOver
-            // only keeps the sounds and panel from repeating.
+            // GameOver is called on every frame the time stays up; tocouGameOver keeps the sounds,
+            // panel and reload from repeating.
             if (barraDeTempo.IsTempoEsgotado()) {
                 GameOver();
             }
@@ -303,8 +303,8 @@ public class Gerenciador : MonoBehaviour {
                 // goes to the credits after it.
                 jog.fase = faseAtual == 7 ? 7 : faseAtual + 1;
                 jog.SalvarJogador();
+                StartCoroutine(CarregarNovaFase());
             }
-            StartCoroutine(CarregarNovaFase());
         }
     }
 
@@ -317,8 +317,8 @@ public class Gerenciador : MonoBehaviour {
             SetPause(true);
             tocouGameOver = true;
             audios.PlayErro();
+            StartCoroutine(ReiniciarFase());
         }
-        StartCoroutine(ReiniciarFase());
     }
 
 	public void SetFaseAtual(int fase) {
@@ -526,8 +526,8 @@ public class Gerenciador : MonoBehaviour {
 
             if (moscaDourada) {
                 audios.PlayMoscaDourada();
-                // For a golden target one plane is forced to zero: 0 zeroes Z (and Y in the world
-                // position), 1 zeroes X.
+                // For a golden target one plane is forced to zero: 0 zeroes Y, 1 zeroes X, in the
+                // label and in the world position.
                 escolherPlanoX = (Random.Range(0, 2) == 1) ? 0 : 1;
             } else contagemMoscaDourada--;
 
@@ -612,7 +612,7 @@ public class Gerenciador : MonoBehaviour {
                 }
 
                 if (escolherPlanoX > -1) {
-                    posicaoZ = escolherPlanoX == 0 ? 0 : posicaoZ;
+                    posicaoY = escolherPlanoX == 0 ? 0 : posicaoY;
                     posicaoX = escolherPlanoX == 1 ? 0 : posicaoX;
                 }
                 // The label is shown as [Z;X;Y], and the parameter names of SetCoordenadas do not

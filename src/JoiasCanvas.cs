@@ -124,7 +124,8 @@ public class JoiasCanvas : MonoBehaviour
 
     public void AumentarBarraDeProgresso(float progresso)
     {                        
-         this.progresso += progresso;
+         // O alvo para no maximo da barra (1), senao as particulas nao param mais
+         this.progresso = Mathf.Min(this.progresso + progresso, 1f);
     }
     /*nesses tipos de if limpos prefiro ter os deufas e as stutures, mesmo em formato unitário, e a opção
      * de não esquecer uma ponta do código solta em baixo, é claro que nesse exemplo há apenas uma linha de código

@@ -63,7 +63,10 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float value;
+        private float valor;
+
+        /// <summary>Kept from 0 to 1, Unity's default minValue and maxValue.</summary>
+        public float value { get => valor; set => valor = System.Math.Clamp(value, 0f, 1f); }
     }
 }
 

@@ -35,6 +35,11 @@ public class JogoTests : Partida
         Assert.Null(Mosca());
         Esperar(0.5f);
         Assert.True(Achar("Barra").transform.localScale.y > 0.9f);
+
+        // Com as nove joias da fase, a barra de progresso enche e as particulas param.
+        for (int i = 0; i < 9; i++) Gerenciador.ContarJoiaSorteada(1);
+        Esperar(3f);
+        Assert.False(Achar("Particulas").GetComponent<ParticleSystem>().isPlaying);
     }
 
     [Fact]

@@ -66,6 +66,7 @@ public class RegrasTests : Partida
         }
         Assert.NotNull(MoscaPosicionada());
         Assert.NotNull(Achar("Mosca Dourada(Clone)"));
+        RotuloZeraOMesmoEixoQueAMoscaDourada();
         int antes = int.Parse(Contador(5));
         Capturar();
         Assert.Equal(antes + 2, int.Parse(Contador(5)));
@@ -73,10 +74,19 @@ public class RegrasTests : Partida
         for (int i = 0; i < 5; i++) Capturar();
         Assert.NotNull(MoscaPosicionada());
         Assert.NotNull(Achar("Mosca Dourada(Clone)"));
+        RotuloZeraOMesmoEixoQueAMoscaDourada();
         antes = int.Parse(Contador(5));
         Esperar(8f);
         Assert.Null(Achar("Mosca Dourada(Clone)"));
         Assert.Equal(antes - 1, int.Parse(Contador(5)));
+    }
+
+    /// <summary>The golden fly lies on x = 0 (LT) or y = 0 (LT Falsa); the label [Z;X;Y] shows that 0.</summary>
+    static void RotuloZeraOMesmoEixoQueAMoscaDourada()
+    {
+        var p = Mosca().transform.position;
+        var rotulo = Achar("Coordenadas").GetComponent<UnityEngine.UI.Text>().text.Trim('[', ']').Split(';');
+        Assert.Equal((p.x == 0, p.y == 0), (rotulo[1] == "0", rotulo[2] == "0"));
     }
 
     [Fact]
