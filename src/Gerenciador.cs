@@ -127,9 +127,8 @@ public class Gerenciador : MonoBehaviour {
                     direcao, 8.0f * Time.deltaTime, 0.0F);
                 Frogo.transform.rotation = Quaternion.LookRotation(novaDirecao);
 
-                // This compares the frog's position with a direction vector, not with a point, so
-                // the turn only ends once those two values meet.
-                if (Vector3.Distance(Frogo.transform.position, direcao) < 0.001f) {
+                // The turn ends once the frog faces the side it turns to.
+                if (Vector3.Distance(Frogo.transform.forward, direcao.normalized) < 0.001f) {
                     rotacao = NEUTRA; // Neutra
                     estado = AGUARDANDO;
                 }
@@ -652,8 +651,8 @@ public class Gerenciador : MonoBehaviour {
 			if (Vector3.Distance(ponto_acionado, destino_da_mosca) < 0.001f) {
 				clone_rastro = Instantiate(obj_rastro, 
 					destino_da_mosca, Quaternion.identity);
-				Exibe_Rastro(true);
 				estado = ACERTO;
+				Exibe_Rastro(true);
 			} else {
                 // On a miss the destination is set off-scene on the target's side, and then
                 // cleared just below; Erro moves the fly back toward origem_da_mosca.

@@ -95,9 +95,9 @@ public class Mosca : MonoBehaviour
         int numJoias = gerenciador.GetFaseAtual() > 0 ? gerenciador.GetFaseAtual() : 0;
         SetProjetantes(numJoias);
 
-        // Float Range with an int cast gives 0 to numJoias-1; at stage 3 that is 0, 1 or 2. At
-        // stage 0 the result is 0.
-        int randomiza = (int) Random.Range(0f, numJoias);
+        // Int Range leaves out its maximum, so this gives 0 to numJoias-1; at stage 3 that is 0,
+        // 1 or 2. At stage 0 the result is 0.
+        int randomiza = Random.Range(0, numJoias);
         if (moscaDourada) {
             // A golden fly always drops the highest gem type unlocked at this stage and counts it
             // twice below.

@@ -46,7 +46,11 @@ public class CreditosEAjudantesTests : Partida
         Assert.Equal(new Vector3(p * p, p * p, 0), elemento.transform.localScale);
         var imagem = new GameObject("Imagem").AddComponent<Image>();
         helper.EscalarRoutine(imagem, 2);
-        Assert.Equal(new Vector3(2 * p * p, 2 * p * p, 0), imagem.transform.localScale);
+        Assert.Equal(Vector3.zero, imagem.transform.localScale);
+        Esperar(0.5f);
+        Assert.InRange(imagem.transform.localScale.x, 0.1f, 1f);
+        Esperar(1f);
+        Assert.Equal(new Vector3(2, 2, 0), imagem.transform.localScale);
     }
 
     [Fact]

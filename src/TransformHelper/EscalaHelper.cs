@@ -20,10 +20,12 @@ namespace TransformHelper
         public EscalaHelper(MonoBehaviour mono)
         {
             this.mono = mono;
+            tempoInicioEstado = Time.fixedTime;
         }
 
         public void EscalarRoutine(Image elemento, float escala)
         {
+            tempoInicioEstado = Time.fixedTime;
             mono.StartCoroutine(EscalarElemento(elemento, escala));
         }
 
@@ -44,17 +46,22 @@ namespace TransformHelper
 
         IEnumerator EscalarElemento(Image elemento, float escala)
         {
-            tempoDecorrido = Time.fixedTime - tempoInicioEstado;
-            percentualTempo = tempoDecorrido / 1; //tamanho da curva 
-            Debug.Log("tempoDecorridoImage: " + tempoDecorrido + " - " + percentualTempo);
-
-            elemento.transform.localScale = new Vector3((-escala + (escala * (1 + Mathf.Pow(percentualTempo, 2)))), (-escala + (escala * (1 + Mathf.Pow(percentualTempo, 2)))), 0);
-
-            if (percentualTempo >= 1)
+            // Um passo por quadro ate a curva chegar ao fim
+            do
             {
-                tempoInicioEstado = Time.fixedTime;
-                Debug.Log("EscalarElemento: " + elemento + " - " + escala);
-            }
+                tempoDecorrido = Time.fixedTime - tempoInicioEstado;
+                percentualTempo = Mathf.Min(tempoDecorrido / 1, 1); //tamanho da curva 
+                Debug.Log("tempoDecorridoImage: " + tempoDecorrido + " - " + percentualTempo);
+
+                elemento.transform.localScale = new Vector3((-escala + (escala * (1 + Mathf.Pow(percentualTempo, 2)))), (-escala + (escala * (1 + Mathf.Pow(percentualTempo, 2)))), 0);
+
+                if (percentualTempo >= 1)
+                {
+                    tempoInicioEstado = Time.fixedTime;
+                    Debug.Log("EscalarElemento: " + elemento + " - " + escala);
+                }
+                yield return null;
+            } while (percentualTempo < 1);
             yield return new WaitForSeconds(3);
         }
 
