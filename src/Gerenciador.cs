@@ -51,7 +51,7 @@ public class Gerenciador : MonoBehaviour {
 	private Vector3 ponto_acionado;
 
     // gerenciamento de estado atual
-    private int estado = 0; 
+    private int estado = AGUARDANDO; 
     private const int INICIANDO = -1, AGUARDANDO = 0, GIRANDO = 1, JOGADA = 2, ACERTO = 3, ERRO = 4, RASTRO = 5, FINAL = 6;
 
     // tipos de jogo
@@ -87,7 +87,7 @@ public class Gerenciador : MonoBehaviour {
 		// cada mosca vai ser gerada quando a posicao e a velocidade forem determinados
 		maximo_de_moscas = 1;
 		qtd_de_moscas = 0;
-		estado = 0;
+		estado = AGUARDANDO;
         rotacao = NEUTRA;
     }
 
@@ -115,7 +115,6 @@ public class Gerenciador : MonoBehaviour {
                 Inc_Numero_Atual_Moscas();
             } else if (estado == GIRANDO) {
                 // Girando o corpo antes da lingua
-                Quaternion quaternionado;
                 Vector3 novaDirecao, direcao, origem;
 
                 // The frog turns toward x -1 or +1 depending on which side of X the PH click fell
