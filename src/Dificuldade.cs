@@ -30,10 +30,6 @@ public class Dificuldade : MonoBehaviour {
     private float tempoDecorrido;
     private float percentualTempo;
     private Vector3 tempVector;
-    /// <summary>
-    /// Update compares estado against the raw numbers 0 to 5, so these constants must keep their
-    /// values.
-    /// </summary>
     private const int INICIO = 0;
     private const int AGUARDAR = 1;
     private const int EXIBIR_LOGO = 2;
@@ -89,29 +85,28 @@ public class Dificuldade : MonoBehaviour {
             }
         }
         
-		// State 1 has no handler, so from it the intro animation jumps straight to the logo at
-		// state 2.
-		if (estado == 0) {		
-        	EscalarImagem (placa, 1.5f, 2);
+		// AGUARDAR has no handler: the intro animation goes from INICIO straight to EXIBIR_LOGO.
+		if (estado == INICIO) {		
+        	EscalarImagem (placa, 1.5f, EXIBIR_LOGO);
         }	
-        if (estado == 2) {		
-        	EscalarImagem (logo, 1, 3);
+        if (estado == EXIBIR_LOGO) {		
+        	EscalarImagem (logo, 1, EXIBIR_SAPOS);
         }
 
-        if (estado == 3) {		
-        	EscalarImagem (sapos, 4, 4);
+        if (estado == EXIBIR_SAPOS) {		
+        	EscalarImagem (sapos, 4, EXIBIR_BOTOES);
         }
 
-        if (estado == 4) {
-        	EscalarBotao (btnFacil, 1, 4);
-        	EscalarBotao (btnMedio, 1, 4);
-        	// Only the hard button advances to state 1, which stops the button animation.
-        	EscalarBotao (btnDificil, 1, 1);
+        if (estado == EXIBIR_BOTOES) {
+        	EscalarBotao (btnFacil, 1, EXIBIR_BOTOES);
+        	EscalarBotao (btnMedio, 1, EXIBIR_BOTOES);
+        	// Only the hard button advances to AGUARDAR, which stops the button animation.
+        	EscalarBotao (btnDificil, 1, AGUARDAR);
         }
 
 		// Jogar grows only after a level was picked, since nivelEscolhido starts at 0.
 		if (nivelEscolhido > 0) {
-        	EscalarBotao (btnJogar, 1.5f, 1);
+        	EscalarBotao (btnJogar, 1.5f, AGUARDAR);
 		}
 
     }
@@ -133,8 +128,8 @@ public class Dificuldade : MonoBehaviour {
             nivelEscolhido = nivel;
 
             if (btn.transform.localScale.x >= 1.15f) {
-                // State 5 has no handler in Update, so it stops all intro animations.
-                estado = 5;
+                // CONFIRMAR has no handler in Update, so it stops all intro animations.
+                estado = CONFIRMAR;
             }
         }
         
