@@ -44,25 +44,15 @@ public class Ajuda : MonoBehaviour
       gerenciador.SetVariaveisDaFase(0, 5, 10.0f, 20);
       gerenciador.AtivarBtnInicio(false);
 
-      Canvas canvasTutorial1 = GameObject.Find("Tutorial1").GetComponent<Canvas>();
-      Canvas canvasTutorial2 = GameObject.Find("Tutorial2").GetComponent<Canvas>();
-      Canvas canvasTutorial3 = GameObject.Find("Tutorial3").GetComponent<Canvas>();
-      Canvas canvasTutorial4 = GameObject.Find("Tutorial4").GetComponent<Canvas>();
-      Canvas canvasTutorial5 = GameObject.Find("Tutorial5").GetComponent<Canvas>();
-      Canvas canvasTutorial6 = GameObject.Find("Tutorial6").GetComponent<Canvas>();
-      Canvas canvasTutorial7 = GameObject.Find("Tutorial7").GetComponent<Canvas>();
-      Canvas canvasTutorial8 = GameObject.Find("Tutorial8").GetComponent<Canvas>();
-      Canvas canvasTutorial9 = GameObject.Find("Tutorial9").GetComponent<Canvas>();
-
-      tutoriais[0] = canvasTutorial1;
-      tutoriais[1] = canvasTutorial2;
-      tutoriais[2] = canvasTutorial3;
-      tutoriais[3] = canvasTutorial4;
-      tutoriais[4] = canvasTutorial5;
-      tutoriais[5] = canvasTutorial6;
-      tutoriais[6] = canvasTutorial7;
-      tutoriais[7] = canvasTutorial8;
-      tutoriais[8] = canvasTutorial9;
+      tutoriais[0] = GameObject.Find("Tutorial1").GetComponent<Canvas>();
+      tutoriais[1] = GameObject.Find("Tutorial2").GetComponent<Canvas>();
+      tutoriais[2] = GameObject.Find("Tutorial3").GetComponent<Canvas>();
+      tutoriais[3] = GameObject.Find("Tutorial4").GetComponent<Canvas>();
+      tutoriais[4] = GameObject.Find("Tutorial5").GetComponent<Canvas>();
+      tutoriais[5] = GameObject.Find("Tutorial6").GetComponent<Canvas>();
+      tutoriais[6] = GameObject.Find("Tutorial7").GetComponent<Canvas>();
+      tutoriais[7] = GameObject.Find("Tutorial8").GetComponent<Canvas>();
+      tutoriais[8] = GameObject.Find("Tutorial9").GetComponent<Canvas>();
 
       //Desativa todos os tutoriais
       for (int i = 0; i < tutoriais.Length; i++)

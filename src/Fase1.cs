@@ -38,19 +38,12 @@ public class Fase1 : MonoBehaviour {
         gerenciador.SetVariaveisDaFase (1, 7, 10f, 20);
         gerenciador.AtivarBtnInicio(false);
 
-		Canvas tutorial1 = GameObject.Find("Tutorial1") .GetComponent<Canvas> ();
-		Canvas tutorial2 = GameObject.Find("Tutorial2") .GetComponent<Canvas> ();
-		Canvas tutorial3 = GameObject.Find("Tutorial3") .GetComponent<Canvas> ();
-		Canvas tutorial4 = GameObject.Find("Tutorial4") .GetComponent<Canvas> ();
-		Canvas tutorial5 = GameObject.Find("Tutorial5") .GetComponent<Canvas> ();
-		Canvas tutorial6 = GameObject.Find("Tutorial6") .GetComponent<Canvas> ();
-
-		tutoriais[0] = tutorial1;
-		tutoriais[1] = tutorial2;
-		tutoriais[2] = tutorial3;
-		tutoriais[3] = tutorial4;
-		tutoriais[4] = tutorial5;
-		tutoriais[5] = tutorial6;
+		tutoriais[0] = GameObject.Find("Tutorial1") .GetComponent<Canvas> ();
+		tutoriais[1] = GameObject.Find("Tutorial2") .GetComponent<Canvas> ();
+		tutoriais[2] = GameObject.Find("Tutorial3") .GetComponent<Canvas> ();
+		tutoriais[3] = GameObject.Find("Tutorial4") .GetComponent<Canvas> ();
+		tutoriais[4] = GameObject.Find("Tutorial5") .GetComponent<Canvas> ();
+		tutoriais[5] = GameObject.Find("Tutorial6") .GetComponent<Canvas> ();
 
 		// All tutorial canvases must be found active above, since GameObject.Find skips inactive
 		// objects; they are hidden only afterwards.

@@ -38,11 +38,8 @@ public class Fase3 : MonoBehaviour
         float escala = 1 / 40f;
         planosEscala = new Vector3(escala, escala, escala);
 
-        Canvas tutorial1 = GameObject.Find("Tutorial1").GetComponent<Canvas>();
-        Canvas tutorial2 = GameObject.Find("Tutorial2").GetComponent<Canvas>();
-        
-        tutoriais[0] = tutorial1;
-        tutoriais[1] = tutorial2;
+        tutoriais[0] = GameObject.Find("Tutorial1").GetComponent<Canvas>();
+        tutoriais[1] = GameObject.Find("Tutorial2").GetComponent<Canvas>();
         
         // Panels are located by name while active, then hidden, because GameObject.Find does not
         // return inactive objects.

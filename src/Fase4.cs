@@ -35,15 +35,10 @@ public class Fase4 : MonoBehaviour
         float escala = 3 / 90f;
         planosEscala = new Vector3(escala, escala, escala);
 
-        Canvas tutorial1 = GameObject.Find("Tutorial1").GetComponent<Canvas>();
-        Canvas tutorial2 = GameObject.Find("Tutorial2").GetComponent<Canvas>();
-        Canvas tutorial3 = GameObject.Find("Tutorial3").GetComponent<Canvas>();
-        Canvas tutorial4 = GameObject.Find("Tutorial4").GetComponent<Canvas>();
-        
-        tutoriais[0] = tutorial1;
-        tutoriais[1] = tutorial2;
-        tutoriais[2] = tutorial3;
-        tutoriais[3] = tutorial4;
+        tutoriais[0] = GameObject.Find("Tutorial1").GetComponent<Canvas>();
+        tutoriais[1] = GameObject.Find("Tutorial2").GetComponent<Canvas>();
+        tutoriais[2] = GameObject.Find("Tutorial3").GetComponent<Canvas>();
+        tutoriais[3] = GameObject.Find("Tutorial4").GetComponent<Canvas>();
         
         foreach (Canvas tutorial in tutoriais)
         {

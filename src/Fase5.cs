@@ -46,10 +46,8 @@ public class Fase5 : MonoBehaviour
         planosEscala = new Vector3(x, x, 0.03f);
         planosEscalaLT = new Vector3(0.01f, 0.165f, 0.25f);
 
-        Canvas tutorial1 = GameObject.Find("Tutorial1").GetComponent<Canvas>();
-        Canvas tutorial2 = GameObject.Find("Tutorial2").GetComponent<Canvas>();
-        tutoriais[0] = tutorial1;
-        tutoriais[1] = tutorial2;
+        tutoriais[0] = GameObject.Find("Tutorial1").GetComponent<Canvas>();
+        tutoriais[1] = GameObject.Find("Tutorial2").GetComponent<Canvas>();
 
         for (int i = 0; i < tutoriais.Length; i++)
         {
