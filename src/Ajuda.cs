@@ -248,19 +248,19 @@ public class Ajuda : MonoBehaviour
    {
       // PH planes lie on y = 0 at x 0.25 or 0.75 and z ±0.25. PV planes below lie on x = 0 at y
       // 0.25 or 0.75 with the same z values.
-      grid_ph[0] = (GameObject)Instantiate(PH, new Vector3(0.25f, 0.00f, -0.25f), Quaternion.identity);
-      grid_ph[1] = (GameObject)Instantiate(PH, new Vector3(0.25f, 0.00f, 0.25f), Quaternion.identity);
-      grid_ph[2] = (GameObject)Instantiate(PH, new Vector3(0.75f, 0.00f, -0.25f), Quaternion.identity);
-      grid_ph[3] = (GameObject)Instantiate(PH, new Vector3(0.75f, 0.00f, 0.25f), Quaternion.identity);
+      grid_ph[0] = Instantiate(PH, new Vector3(0.25f, 0.00f, -0.25f), Quaternion.identity);
+      grid_ph[1] = Instantiate(PH, new Vector3(0.25f, 0.00f, 0.25f), Quaternion.identity);
+      grid_ph[2] = Instantiate(PH, new Vector3(0.75f, 0.00f, -0.25f), Quaternion.identity);
+      grid_ph[3] = Instantiate(PH, new Vector3(0.75f, 0.00f, 0.25f), Quaternion.identity);
       grid_ph[0].transform.localScale = planos_escala;
       grid_ph[1].transform.localScale = planos_escala;
       grid_ph[2].transform.localScale = planos_escala;
       grid_ph[3].transform.localScale = planos_escala;
 
-      grid_pv[0] = (GameObject)Instantiate(PV, new Vector3(0.00f, 0.25f, -0.25f), Quaternion.identity);
-      grid_pv[1] = (GameObject)Instantiate(PV, new Vector3(0.00f, 0.25f, 0.25f), Quaternion.identity);
-      grid_pv[2] = (GameObject)Instantiate(PV, new Vector3(0.00f, 0.75f, -0.25f), Quaternion.identity);
-      grid_pv[3] = (GameObject)Instantiate(PV, new Vector3(0.00f, 0.75f, 0.25f), Quaternion.identity);
+      grid_pv[0] = Instantiate(PV, new Vector3(0.00f, 0.25f, -0.25f), Quaternion.identity);
+      grid_pv[1] = Instantiate(PV, new Vector3(0.00f, 0.25f, 0.25f), Quaternion.identity);
+      grid_pv[2] = Instantiate(PV, new Vector3(0.00f, 0.75f, -0.25f), Quaternion.identity);
+      grid_pv[3] = Instantiate(PV, new Vector3(0.00f, 0.75f, 0.25f), Quaternion.identity);
       grid_pv[0].transform.localScale = planos_escala;
       grid_pv[1].transform.localScale = planos_escala;
       grid_pv[2].transform.localScale = planos_escala;

@@ -158,7 +158,7 @@ public class JoiasCanvas : MonoBehaviour
             if (i < faseAtual)
             {
                // Sample gems stack upward by OFFSET. For i = 2, y = -0.9 + 2 * 0.265 = -0.37.
-               cloneJoia = Instantiate(joiaTipo[i], new Vector3(-6, -0.9f + (i * OFFSET), -16.08f), Quaternion.identity) as GameObject;
+               cloneJoia = Instantiate(joiaTipo[i], new Vector3(-6, -0.9f + (i * OFFSET), -16.08f), Quaternion.identity);
                 if (faseAtual == 3)
                 {
                     cloneJoia.transform.localScale = new Vector3(0.02f, 0.02f, 0.02f);
@@ -253,8 +253,7 @@ public class JoiasCanvas : MonoBehaviour
         int[] joiasColetadas = new int[contadores.Length];
         for (int i = 0; i < contadores.Length; i++)
         {
-            int convertido = Convert.ToInt32(contadores[i].text);
-            joiasColetadas[i] = convertido;
+            joiasColetadas[i] = Convert.ToInt32(contadores[i].text);
         }
         return joiasColetadas;
     }

@@ -79,8 +79,7 @@ public class Mosca : MonoBehaviour
         {
             // Stage 1 and stage 0 both use index 0, so 0.1 s; stage 7 uses index 6, 4 s. A stage
             // above 7 runs past the seven delays.
-            IEnumerator sorteioDelay = ExibirProjetantes(faseAtual > 0 ? faseAtual - 1 : 0);
-            StartCoroutine(sorteioDelay);
+            StartCoroutine(ExibirProjetantes(faseAtual > 0 ? faseAtual - 1 : 0));
         }
     }
 
@@ -125,8 +124,7 @@ public class Mosca : MonoBehaviour
             gerenciador.ContarJoiaSorteada(randomiza);
         }
 
-        IEnumerator estatico = DestruirJoia(clone_joia);
-        StartCoroutine(estatico);
+        StartCoroutine(DestruirJoia(clone_joia));
     }
 
     /// <summary>
