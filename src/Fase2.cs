@@ -31,8 +31,8 @@ public class Fase2 : MonoBehaviour {
 		gerenciador = jogador.GetComponent(typeof(Gerenciador)) as Gerenciador;
 		gerenciador.SetVariaveisDaFase (2, 9, 10f, 19);
 		// Scale 1/30: a 10 unit plane becomes 1/3 wide, so three cells span 1.
-		float temp = 1f / (3f * 10f);
-		planosEscala = new Vector3(temp, temp, temp);
+		float escala = 1f / (3f * 10f);
+		planosEscala = new Vector3(escala, escala, escala);
 		jogador.CarregarJogador();
 		Monta_Grid ();
 		moscaInicial = new Vector3(grid_ph[0].transform.position.x, grid_pv[0].transform.position.y, grid_ph[0].transform.position.z);

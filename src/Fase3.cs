@@ -105,28 +105,28 @@ public class Fase3 : MonoBehaviour
     {
         // Half a tile side: 0.25 * 10 / 2 = 0.125, so centres at odd multiples (0.125, 0.375,
         // 0.625, 0.875) put tiles edge to edge.
-        float temp2 = planosEscala.x * 10 / 2;
+        float meia = planosEscala.x * 10 / 2;
 
         // Horizontal tiles are ordered by x (four rows), then z from -3h to 3h within each row.
-        grid_ph[0] = Instantiate(PH, new Vector3(temp2, 0, -(temp2 * 3)), Quaternion.identity);
-        grid_ph[1] = Instantiate(PH, new Vector3(temp2, 0, -temp2), Quaternion.identity);
-        grid_ph[2] = Instantiate(PH, new Vector3(temp2, 0, temp2), Quaternion.identity);
-        grid_ph[3] = Instantiate(PH, new Vector3(temp2, 0, (temp2 * 3)), Quaternion.identity);
+        grid_ph[0] = Instantiate(PH, new Vector3(meia, 0, -(meia * 3)), Quaternion.identity);
+        grid_ph[1] = Instantiate(PH, new Vector3(meia, 0, -meia), Quaternion.identity);
+        grid_ph[2] = Instantiate(PH, new Vector3(meia, 0, meia), Quaternion.identity);
+        grid_ph[3] = Instantiate(PH, new Vector3(meia, 0, (meia * 3)), Quaternion.identity);
         
-        grid_ph[4] = Instantiate(PH, new Vector3((temp2 * 3), 0, -(temp2 * 3)), Quaternion.identity);
-        grid_ph[5] = Instantiate(PH, new Vector3((temp2 * 3), 0, -temp2), Quaternion.identity);
-        grid_ph[6] = Instantiate(PH, new Vector3((temp2 * 3), 0, temp2), Quaternion.identity);
-        grid_ph[7] = Instantiate(PH, new Vector3((temp2 * 3), 0, (temp2 * 3)), Quaternion.identity);
+        grid_ph[4] = Instantiate(PH, new Vector3((meia * 3), 0, -(meia * 3)), Quaternion.identity);
+        grid_ph[5] = Instantiate(PH, new Vector3((meia * 3), 0, -meia), Quaternion.identity);
+        grid_ph[6] = Instantiate(PH, new Vector3((meia * 3), 0, meia), Quaternion.identity);
+        grid_ph[7] = Instantiate(PH, new Vector3((meia * 3), 0, (meia * 3)), Quaternion.identity);
         
-        grid_ph[8] = Instantiate(PH, new Vector3((temp2 * 5), 0, -(temp2 * 3)), Quaternion.identity);
-        grid_ph[9] = Instantiate(PH, new Vector3((temp2 * 5), 0, -temp2), Quaternion.identity);
-        grid_ph[10] = Instantiate(PH, new Vector3((temp2 * 5), 0, temp2), Quaternion.identity);
-        grid_ph[11] = Instantiate(PH, new Vector3((temp2 * 5), 0, (temp2 * 3)), Quaternion.identity);
+        grid_ph[8] = Instantiate(PH, new Vector3((meia * 5), 0, -(meia * 3)), Quaternion.identity);
+        grid_ph[9] = Instantiate(PH, new Vector3((meia * 5), 0, -meia), Quaternion.identity);
+        grid_ph[10] = Instantiate(PH, new Vector3((meia * 5), 0, meia), Quaternion.identity);
+        grid_ph[11] = Instantiate(PH, new Vector3((meia * 5), 0, (meia * 3)), Quaternion.identity);
         
-        grid_ph[12] = Instantiate(PH, new Vector3((temp2 * 7), 0, -(temp2 * 3)), Quaternion.identity);
-        grid_ph[13] = Instantiate(PH, new Vector3((temp2 * 7), 0, -temp2), Quaternion.identity);
-        grid_ph[14] = Instantiate(PH, new Vector3((temp2 * 7), 0, temp2), Quaternion.identity);
-        grid_ph[15] = Instantiate(PH, new Vector3((temp2 * 7), 0, (temp2 * 3)), Quaternion.identity);
+        grid_ph[12] = Instantiate(PH, new Vector3((meia * 7), 0, -(meia * 3)), Quaternion.identity);
+        grid_ph[13] = Instantiate(PH, new Vector3((meia * 7), 0, -meia), Quaternion.identity);
+        grid_ph[14] = Instantiate(PH, new Vector3((meia * 7), 0, meia), Quaternion.identity);
+        grid_ph[15] = Instantiate(PH, new Vector3((meia * 7), 0, (meia * 3)), Quaternion.identity);
 
         foreach (var plano in grid_ph)
         {
@@ -135,25 +135,25 @@ public class Fase3 : MonoBehaviour
 
         // Vertical tiles mirror the horizontal layout on the x = 0 wall, with height taking the
         // place of x.
-        grid_pv[0] = Instantiate(PV, new Vector3(0, temp2, -(temp2 * 3)), Quaternion.identity);
-        grid_pv[1] = Instantiate(PV, new Vector3(0, temp2, -temp2), Quaternion.identity);
-        grid_pv[2] = Instantiate(PV, new Vector3(0, temp2, temp2), Quaternion.identity);
-        grid_pv[3] = Instantiate(PV, new Vector3(0, temp2, (temp2 * 3)), Quaternion.identity);
+        grid_pv[0] = Instantiate(PV, new Vector3(0, meia, -(meia * 3)), Quaternion.identity);
+        grid_pv[1] = Instantiate(PV, new Vector3(0, meia, -meia), Quaternion.identity);
+        grid_pv[2] = Instantiate(PV, new Vector3(0, meia, meia), Quaternion.identity);
+        grid_pv[3] = Instantiate(PV, new Vector3(0, meia, (meia * 3)), Quaternion.identity);
         
-        grid_pv[4] = Instantiate(PV, new Vector3(0, (temp2 * 3), -(temp2 * 3)), Quaternion.identity);
-        grid_pv[5] = Instantiate(PV, new Vector3(0, (temp2 * 3), -temp2), Quaternion.identity);
-        grid_pv[6] = Instantiate(PV, new Vector3(0, (temp2 * 3), temp2), Quaternion.identity);
-        grid_pv[7] = Instantiate(PV, new Vector3(0, (temp2 * 3), (temp2 * 3)), Quaternion.identity);
+        grid_pv[4] = Instantiate(PV, new Vector3(0, (meia * 3), -(meia * 3)), Quaternion.identity);
+        grid_pv[5] = Instantiate(PV, new Vector3(0, (meia * 3), -meia), Quaternion.identity);
+        grid_pv[6] = Instantiate(PV, new Vector3(0, (meia * 3), meia), Quaternion.identity);
+        grid_pv[7] = Instantiate(PV, new Vector3(0, (meia * 3), (meia * 3)), Quaternion.identity);
         
-        grid_pv[8] = Instantiate(PV, new Vector3(0, (temp2 * 5), -(temp2 * 3)), Quaternion.identity);
-        grid_pv[9] = Instantiate(PV, new Vector3(0, (temp2 * 5), -temp2), Quaternion.identity);
-        grid_pv[10] = Instantiate(PV, new Vector3(0, (temp2 * 5), temp2), Quaternion.identity);
-        grid_pv[11] = Instantiate(PV, new Vector3(0, (temp2 * 5), (temp2 * 3)), Quaternion.identity);
+        grid_pv[8] = Instantiate(PV, new Vector3(0, (meia * 5), -(meia * 3)), Quaternion.identity);
+        grid_pv[9] = Instantiate(PV, new Vector3(0, (meia * 5), -meia), Quaternion.identity);
+        grid_pv[10] = Instantiate(PV, new Vector3(0, (meia * 5), meia), Quaternion.identity);
+        grid_pv[11] = Instantiate(PV, new Vector3(0, (meia * 5), (meia * 3)), Quaternion.identity);
         
-        grid_pv[12] = Instantiate(PV, new Vector3(0, (temp2 * 7), -(temp2 * 3)), Quaternion.identity);
-        grid_pv[13] = Instantiate(PV, new Vector3(0, (temp2 * 7), -temp2), Quaternion.identity);
-        grid_pv[14] = Instantiate(PV, new Vector3(0, (temp2 * 7), temp2), Quaternion.identity);
-        grid_pv[15] = Instantiate(PV, new Vector3(0, (temp2 * 7), (temp2 * 3)), Quaternion.identity);
+        grid_pv[12] = Instantiate(PV, new Vector3(0, (meia * 7), -(meia * 3)), Quaternion.identity);
+        grid_pv[13] = Instantiate(PV, new Vector3(0, (meia * 7), -meia), Quaternion.identity);
+        grid_pv[14] = Instantiate(PV, new Vector3(0, (meia * 7), meia), Quaternion.identity);
+        grid_pv[15] = Instantiate(PV, new Vector3(0, (meia * 7), (meia * 3)), Quaternion.identity);
 
         foreach (var plano in grid_pv)
         {

@@ -140,24 +140,24 @@ public class Fase5 : MonoBehaviour
         }
 
 
-        float x = 0.276f;
+        float deslocamentoPV = 0.276f;
         //Cria lista dos planos verticais
 
-        grid_pv[0] = Instantiate(PV, new Vector3(0, x, -metade * 2), Quaternion.identity);
-        grid_pv[1] = Instantiate(PV, new Vector3(0, x, 0), Quaternion.identity);
-        grid_pv[2] = Instantiate(PV, new Vector3(0, x, +metade * 2), Quaternion.identity);
+        grid_pv[0] = Instantiate(PV, new Vector3(0, deslocamentoPV, -metade * 2), Quaternion.identity);
+        grid_pv[1] = Instantiate(PV, new Vector3(0, deslocamentoPV, 0), Quaternion.identity);
+        grid_pv[2] = Instantiate(PV, new Vector3(0, deslocamentoPV, +metade * 2), Quaternion.identity);
 
-        x += 0.293f;
+        deslocamentoPV += 0.293f;
 
-        grid_pv[3] = Instantiate(PV, new Vector3(0, x, -metade * 2), Quaternion.identity);
-        grid_pv[4] = Instantiate(PV, new Vector3(0, x, 0), Quaternion.identity);
-        grid_pv[5] = Instantiate(PV, new Vector3(0, x, +metade * 2), Quaternion.identity);
+        grid_pv[3] = Instantiate(PV, new Vector3(0, deslocamentoPV, -metade * 2), Quaternion.identity);
+        grid_pv[4] = Instantiate(PV, new Vector3(0, deslocamentoPV, 0), Quaternion.identity);
+        grid_pv[5] = Instantiate(PV, new Vector3(0, deslocamentoPV, +metade * 2), Quaternion.identity);
 
-        x += 0.293f;
+        deslocamentoPV += 0.293f;
 
-        grid_pv[6] = Instantiate(PV, new Vector3(0, x, -metade * 2), Quaternion.identity);
-        grid_pv[7] = Instantiate(PV, new Vector3(0, x, 0), Quaternion.identity);
-        grid_pv[8] = Instantiate(PV, new Vector3(0, x, +metade * 2), Quaternion.identity);
+        grid_pv[6] = Instantiate(PV, new Vector3(0, deslocamentoPV, -metade * 2), Quaternion.identity);
+        grid_pv[7] = Instantiate(PV, new Vector3(0, deslocamentoPV, 0), Quaternion.identity);
+        grid_pv[8] = Instantiate(PV, new Vector3(0, deslocamentoPV, +metade * 2), Quaternion.identity);
 
         for (int i = 0; i < grid_pv.Length; i++)
         {

@@ -133,41 +133,41 @@ public class Fase6 : MonoBehaviour
         }
 
 
-        float x = 0.276f;
+        float deslocamentoPV = 0.276f;
 
-        grid_pv[0] = Instantiate(PV, new Vector3(0, x, -metade * 2), Quaternion.identity);
-        grid_pv[1] = Instantiate(PV, new Vector3(0, x, 0), Quaternion.identity);
-        grid_pv[2] = Instantiate(PV, new Vector3(0, x, +metade * 2), Quaternion.identity);
+        grid_pv[0] = Instantiate(PV, new Vector3(0, deslocamentoPV, -metade * 2), Quaternion.identity);
+        grid_pv[1] = Instantiate(PV, new Vector3(0, deslocamentoPV, 0), Quaternion.identity);
+        grid_pv[2] = Instantiate(PV, new Vector3(0, deslocamentoPV, +metade * 2), Quaternion.identity);
 
-        x += 0.293f;
+        deslocamentoPV += 0.293f;
 
-        grid_pv[3] = Instantiate(PV, new Vector3(0, x, -metade * 2), Quaternion.identity);
-        grid_pv[4] = Instantiate(PV, new Vector3(0, x, 0), Quaternion.identity);
-        grid_pv[5] = Instantiate(PV, new Vector3(0, x, +metade * 2), Quaternion.identity);
+        grid_pv[3] = Instantiate(PV, new Vector3(0, deslocamentoPV, -metade * 2), Quaternion.identity);
+        grid_pv[4] = Instantiate(PV, new Vector3(0, deslocamentoPV, 0), Quaternion.identity);
+        grid_pv[5] = Instantiate(PV, new Vector3(0, deslocamentoPV, +metade * 2), Quaternion.identity);
 
-        x += 0.293f;
+        deslocamentoPV += 0.293f;
 
-        grid_pv[6] = Instantiate(PV, new Vector3(0, x, -metade * 2), Quaternion.identity);
-        grid_pv[7] = Instantiate(PV, new Vector3(0, x, 0), Quaternion.identity);
-        grid_pv[8] = Instantiate(PV, new Vector3(0, x, +metade * 2), Quaternion.identity);
+        grid_pv[6] = Instantiate(PV, new Vector3(0, deslocamentoPV, -metade * 2), Quaternion.identity);
+        grid_pv[7] = Instantiate(PV, new Vector3(0, deslocamentoPV, 0), Quaternion.identity);
+        grid_pv[8] = Instantiate(PV, new Vector3(0, deslocamentoPV, +metade * 2), Quaternion.identity);
 
-        x = 0.276f;
+        deslocamentoPV = 0.276f;
 
-        grid_pv[9] = Instantiate(PV, new Vector3(0, -x, -metade * 2), Quaternion.identity);
-        grid_pv[10] = Instantiate(PV, new Vector3(0, -x, 0), Quaternion.identity);
-        grid_pv[11] = Instantiate(PV, new Vector3(0, -x, +metade * 2), Quaternion.identity);
+        grid_pv[9] = Instantiate(PV, new Vector3(0, -deslocamentoPV, -metade * 2), Quaternion.identity);
+        grid_pv[10] = Instantiate(PV, new Vector3(0, -deslocamentoPV, 0), Quaternion.identity);
+        grid_pv[11] = Instantiate(PV, new Vector3(0, -deslocamentoPV, +metade * 2), Quaternion.identity);
 
-        x += 0.293f;
+        deslocamentoPV += 0.293f;
 
-        grid_pv[12] = Instantiate(PV, new Vector3(0, -x, -metade * 2), Quaternion.identity);
-        grid_pv[13] = Instantiate(PV, new Vector3(0, -x, 0), Quaternion.identity);
-        grid_pv[14] = Instantiate(PV, new Vector3(0, -x, +metade * 2), Quaternion.identity);
+        grid_pv[12] = Instantiate(PV, new Vector3(0, -deslocamentoPV, -metade * 2), Quaternion.identity);
+        grid_pv[13] = Instantiate(PV, new Vector3(0, -deslocamentoPV, 0), Quaternion.identity);
+        grid_pv[14] = Instantiate(PV, new Vector3(0, -deslocamentoPV, +metade * 2), Quaternion.identity);
 
-        x += 0.293f;
+        deslocamentoPV += 0.293f;
 
-        grid_pv[15] = Instantiate(PV, new Vector3(0, -x, -metade * 2), Quaternion.identity);
-        grid_pv[16] = Instantiate(PV, new Vector3(0, -x, 0), Quaternion.identity);
-        grid_pv[17] = Instantiate(PV, new Vector3(0, -x, +metade * 2), Quaternion.identity);
+        grid_pv[15] = Instantiate(PV, new Vector3(0, -deslocamentoPV, -metade * 2), Quaternion.identity);
+        grid_pv[16] = Instantiate(PV, new Vector3(0, -deslocamentoPV, 0), Quaternion.identity);
+        grid_pv[17] = Instantiate(PV, new Vector3(0, -deslocamentoPV, +metade * 2), Quaternion.identity);
 
         for (int i = 0; i < grid_pv.Length; i++)
         {
