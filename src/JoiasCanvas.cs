@@ -108,12 +108,12 @@ public class JoiasCanvas : MonoBehaviour
     {
         // The counter text must parse as an integer. An empty text makes Convert.ToInt32 throw.
         // The count stops at zero, and the bar then no longer grows.
-        int joiasParaAvancar = Convert.ToInt32(contadores[faseAtual - 1].text);
+        int total = Convert.ToInt32(contadores[faseAtual - 1].text);
 
-        if (joiasParaAvancar > 0)
+        if (total > 0)
         {
-            joiasParaAvancar--;
-            contadores[faseAtual - 1].text = joiasParaAvancar.ToString();
+            total--;
+            contadores[faseAtual - 1].text = total.ToString();
 
             // Each gem of the current level adds 1/joiasParaAvancar to the target. With 4 gems
             // needed, each adds 0.25, so four gems take progresso from 0.0001 to about 1.0.
