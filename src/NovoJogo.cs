@@ -223,17 +223,17 @@ public class NovoJogo : MonoBehaviour
         );
 
         // Midway between the left button and the centre; at width 1000 that is (500+200)/2 = 350.
-        float meioDireito = (meio + curto) / 2;
+        float meioEsquerdo = (meio + curto) / 2;
         frogos[FROGO_ROSA].transform.position = new Vector3(
-            meioDireito,
+            meioEsquerdo,
             frogos[FROGO_ROSA].transform.position.y,
             frogos[FROGO_ROSA].transform.position.z
         );
 
         // Midway between the centre and the right button; at width 1000 that is (500+800)/2 = 650.
-        float meioEsquerdo = (meio + largo) / 2;
+        float meioDireito = (meio + largo) / 2;
         frogos[FROGO_ROXO].transform.position = new Vector3(
-            meioEsquerdo,
+            meioDireito,
             frogos[FROGO_ROXO].transform.position.y,
             frogos[FROGO_ROXO].transform.position.z
         );
