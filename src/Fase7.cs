@@ -43,8 +43,8 @@ public class Fase7 : MonoBehaviour
         gerenciador.SetVariaveisDaFase(7, 15, 7, 14);
         float largura, altura;
 
-        largura = 0.025f * 1.0f;
-        altura = 0.023222223f * 1.0f;
+        largura = 0.025f * FATOR_DE_ESCALA;
+        altura = 0.023222223f * FATOR_DE_ESCALA;
 
         // planosEscala.x drives the spacing in Monta_Grid, so changing largura also changes the
         // distance between plane centres.
