@@ -167,12 +167,12 @@ public class Fase1 : MonoBehaviour {
         var cameraRect = gerenciador.GetCameraSuperiorRect();
         Vector3 tempVector;
 
-        // Example: a 1080 high rect gives s1 = 540 and no offset; 900 gives s1 = 450 and an offset
-        // of 90.
-        var s1 = cameraRect.height / 2;
+        // Example: a 1080 high rect gives metade = 540 and no offset; 900 gives metade = 450 and an
+        // offset of 90.
+        var metade = cameraRect.height / 2;
         var deslocamento = 0.0f;
         if (cameraRect.height != 540) {
-            deslocamento = 540 - s1;
+            deslocamento = 540 - metade;
         }        
         
         var btnProj1 = tutoriais[2].GetComponentsInChildren<Button>();
@@ -184,8 +184,8 @@ public class Fase1 : MonoBehaviour {
         if (deslocamento != 0) {
             // Rect is a struct, so these width and height changes do not reach the RectTransform.
             var tempRect = btns[0].GetComponent<RectTransform>().rect;
-            tempRect.width = s1;
-            tempRect.height = s1;
+            tempRect.width = metade;
+            tempRect.height = metade;
         }
 
         tempVector = btns[0].transform.position;
@@ -195,8 +195,8 @@ public class Fase1 : MonoBehaviour {
         btns = btnProj2;
         if (deslocamento != 0) {
             var tempRect = btns[0].GetComponent<RectTransform>().rect;
-            tempRect.width = s1;
-            tempRect.height = s1;
+            tempRect.width = metade;
+            tempRect.height = metade;
         }
         tempVector = btns[0].transform.position;
         tempVector.x = cameraRect.x + deslocamento;
