@@ -42,8 +42,8 @@ public class Fase5 : MonoBehaviour
         gerenciador = (Gerenciador)jogador.GetComponent(typeof(Gerenciador));
         gerenciador.SetVariaveisDaFase(5,13,8,16);
 
-        float x = 0.03333333f;
-        planosEscala = new Vector3(x, x, 0.03f);
+        float escala = 0.03333333f;
+        planosEscala = new Vector3(escala, escala, 0.03f);
         planosEscalaLT = new Vector3(0.01f, 0.165f, 0.25f);
 
         tutoriais[0] = GameObject.Find("Tutorial1").GetComponent<Canvas>();
